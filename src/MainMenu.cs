@@ -40,7 +40,7 @@ public class MainMenu : BaseUI {
 		BaseUI.ClearShowList();
 		
 		if (IvyFacade.Instance.HasFreeCoin()) {
-			// Removing before adding keeps one handler when the menu starts again.
+			// Removing before adding keeps one handler; OnDestroy drops it when the level is left.
 			FacadeListener.GetFreeGoldSuccessEvent -= GetFreeCoin;
 			FacadeListener.GetFreeGoldSuccessEvent += GetFreeCoin;
 		}
@@ -65,6 +65,10 @@ public class MainMenu : BaseUI {
 			}
 		}
 		Show();
+	}
+	
+	void OnDestroy() {
+		FacadeListener.GetFreeGoldSuccessEvent -= GetFreeCoin;
 	}
 	
 	protected override void _OnBackCommand() {

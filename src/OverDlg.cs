@@ -23,7 +23,8 @@ public class OverDlg : PauseDlg {
 			submit = new SubmitScore(panel.Find("SubmitScore"));
 			Box = panel.Find("Box");
 		}
-		panel.gameObject.active = true;
+		// Restart turns the whole layer off, buttons included; HideSubmit closes the entry again.
+		gameObject.SetActiveRecursively(true);
 		
 		// Panel width is read once from its collider and is the distance the panel slides to
 		// reveal the submit view.
