@@ -99,7 +99,7 @@ namespace UnityEngine {
 		}
 
 		public static GameObject Find(string name) {
-			return Player.All().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+			return Player.Find(name);
 		}
 	}
 
@@ -261,7 +261,7 @@ namespace UnityEngine {
 			return all;
 		}
 
-		internal static List<GameObject> All() { return roots.ToList().SelectMany(Tree).ToList(); }
+		internal static List<GameObject> All() { return roots.SelectMany(Tree).ToList(); }
 
 		internal static void Resume(Routine r) {
 			if (r.steps.MoveNext()) {
@@ -339,15 +339,16 @@ namespace UnityEngine {
 				Console.WriteLine("> " + line);
 				string[] a = line.Trim().Split(new char[] { ' ' }, 3);
 				KeyCode key;
-				GameObject go = a.Length > 1 ? Find(a[1]) : null;
+				GameObject go = a[0] == "type" && a.Length > 1 ? Find(a[1]) : null;
+				UIInput field = go ? go.GetComponent<UIInput>() : null;
 				if (a[0] == "click" && a.Length > 1) {
 					Click(a[1]);
 				} else if (a[0] == "touch") {
 					touch = true;
 				} else if (a[0] == "key" && a.Length > 1 && Enum.TryParse(a[1], out key)) {
 					keys.Add(key);
-				} else if (a[0] == "type" && go && go.GetComponent<UIInput>() != null) {
-					go.GetComponent<UIInput>().text = a.Length > 2 ? a[2] : "";
+				} else if (field != null) {
+					field.text = a.Length > 2 ? a[2] : "";
 				} else if (a[0] != "wait") {
 					Console.WriteLine("commands: click PATH, touch, key Escape|Home, type PATH TEXT, wait");
 				}
