@@ -23,8 +23,7 @@ public class CountDownShow : BasePopupUI {
 		// the countdown early.
 		this.enabled = false;
 		
-		Transform trans = transform;
-		hint = trans.FindChild("Hint");
+		hint = transform.FindChild("Hint");
 		hint.position = new Vector3(1000, 0, 0);
 		Go.to(hint, 0.4f,
 			new GoTweenConfig()
@@ -32,10 +31,10 @@ public class CountDownShow : BasePopupUI {
 				.setEaseType(GoEaseType.BackOut)
 				.onComplete(c => {
 					this.enabled = true;
-					Vector3 pos = hint.transform.position;
+					Vector3 pos = hint.position;
 					// Moves the hint one unit nearer the camera once it is in place.
 					pos.z--;
-					hint.transform.position = pos;
+					hint.position = pos;
 				}));
 		
 		foreach (GameObject num in nums) {

@@ -58,8 +58,7 @@ public class GameUI : MonoBehaviour {
 		magnet = trans.FindChild("IconMagnet").GetComponent<UISprite>();
 		god = trans.FindChild("IconSuper").GetComponent<UISprite>();
 		
-		IceEngine.Interfaces.IFacade facade = IceEngine.Patterns.Facade.Instance;
-		facade.RegisterMediator(new GameMediator());
+		Facade.Instance.RegisterMediator(new GameMediator());
 	}
 	
 	void Update() {
@@ -221,8 +220,7 @@ public class GameUI : MonoBehaviour {
 			}
 			// Clamped to 0..4; with a 200-wide bar each unit is 50, so life 3 draws 150.
 			_lifeNum = value > 4 ? 4 : (value < 0 ? 0 : value);
-			UISprite life = _life.GetComponent<UISprite>();
-			life.width = _lifeNum * (int)_lifeDeltaW;
+			_life.GetComponent<UISprite>().width = _lifeNum * (int)_lifeDeltaW;
 		}
 	}
 	
@@ -230,9 +228,8 @@ public class GameUI : MonoBehaviour {
 	}
 	
 	public void ShowManget() {
-		Transform t = magnet.gameObject.transform;
 		// Stops a pending hide tween so it cannot switch the icon off after it was shown again.
-		Go.killAllTweensWithTarget(t);
+		Go.killAllTweensWithTarget(magnet.gameObject.transform);
 		magnet.MakePixelPerfect();
 		magnet.alpha = 1f;
 		magnet.gameObject.SetActiveRecursively(true);
@@ -249,8 +246,7 @@ public class GameUI : MonoBehaviour {
 	}
 	
 	public void ShowGod() {
-		Transform t = god.gameObject.transform;
-		Go.killAllTweensWithTarget(t);
+		Go.killAllTweensWithTarget(god.gameObject.transform);
 		god.MakePixelPerfect();
 		god.alpha = 1f;
 		god.gameObject.SetActiveRecursively(true);

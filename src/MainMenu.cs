@@ -112,7 +112,7 @@ public class MainMenu : BaseUI {
 			Hide();
 			break;
 		case "rate":
-			facade.SendNotification(Notifications.SHOW_RATE, base.gameObject);
+			facade.SendNotification(Notifications.SHOW_RATE, gameObject);
 			break;
 		}
 	}
