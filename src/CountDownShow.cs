@@ -90,7 +90,7 @@ public class CountDownShow : BasePopupUI {
 					startCountDown = true;
 					idxNum++;
 					// After the last entry in nums the start sound plays and Hide sends
-					// START_GAME; an empty nums list would throw at the index on line 135.
+					// START_GAME; an empty nums list would throw at nums[idxNum] above.
 					if (idxNum >= nums.Count) {
 						startCountDown = false;
 						Facade.Instance.SendNotification(Notifications.PLAY_SOUND, Global.AU_GAME.start);
